@@ -86,8 +86,8 @@ public partial class member_app_WebMoneyOutInRecord : System.Web.UI.Page
     {
         int jlcount = 0;
 
-        int MoneyIn = 0;
-        int MoneyOut = 0;
+        decimal MoneyIn = 0;
+        decimal MoneyOut = 0;
 
         try
         {
@@ -234,16 +234,14 @@ public partial class member_app_WebMoneyOutInRecord : System.Web.UI.Page
                         }
 
                         // The totals are summed inside the paging loop, so they cover only the
-                        // rows shown, at most PageRow * PageCol of them. int.Parse throws on a
-                        // value that is not a whole number. The general catch then reports it, and
-                        // both total labels are left unset.
+                        // rows shown, at most PageRow * PageCol of them. Amounts may have cents.
                         if (dr["OutIn"].ToString() == "0")
                         {
-                            MoneyIn = MoneyIn + int.Parse(dr["ActionMoney"].ToString());
+                            MoneyIn = MoneyIn + decimal.Parse(dr["ActionMoney"].ToString());
                         }
                         else
                         {
-                            MoneyOut = MoneyOut + int.Parse(dr["ActionMoney"].ToString());
+                            MoneyOut = MoneyOut + decimal.Parse(dr["ActionMoney"].ToString());
                         }
 
                         jlcount++;
