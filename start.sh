@@ -9,7 +9,7 @@ port=${2:-8080}
 fcgi=${3:-9000}
 run=/tmp/member-site-$port
 dotnet build src/MemberApp.csproj -nologo -v q
-[ "$site" = "$(realpath src)" ] || cp -r src/bin "$site/"
+[ "$site" = "$(realpath src)" ] || { mkdir -p "$site/bin"; cp src/bin/* "$site/bin/"; }
 [ -f "$site/App_Data/money.db" ] || cat src/App_Data/schema.sql src/App_Data/sample.sql | sqlite3 "$site/App_Data/money.db"
 mkdir -p "$run"
 sed -e "s#SITE_DIR#$site#; s#HTTP_PORT#$port#; s#FASTCGI_PORT#$fcgi#" nginx.conf > "$run/nginx.conf"
