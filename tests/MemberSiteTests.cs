@@ -204,6 +204,10 @@ public class MemberSiteTests : IClassFixture<SiteFixture>
         Assert.Contains("特码 12", html);
         Assert.Matches("小计.*?>10<.*?>75<.*总计.*?>12<.*?>78<.*?-78.00", html.Replace("\n", ""));
         Assert.Contains("<span id=\"ContSumPage\">2</span>", html);
+
+        html = site.SignIn("B", "hist").Get("WebTm/history_data_mx.aspx?tmDateNo=89&chiptype=0&GameType=TM");
+        Assert.DoesNotContain("alert(", html);
+        Assert.Matches("总计.*?>0<", html.Replace("\n", ""));
     }
 
     [Fact]

@@ -386,11 +386,11 @@ namespace WebTm
                     Tr.Controls.Add(td);
 
                     td = new HtmlTableCell();
-                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + decimal.Parse(MyArticle["tmjesum"].ToString()).ToString("#,###.00") + "</FONT></P>";
+                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + (MyArticle["tmjesum"].ToString() == "" ? 0 : decimal.Parse(MyArticle["tmjesum"].ToString())).ToString("#,###.00") + "</FONT></P>";
                     Tr.Controls.Add(td);
 
                     td = new HtmlTableCell();
-                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + decimal.Parse(MyArticle["tmfsje"].ToString()).ToString("#,###.00") + "</FONT></P>";
+                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + (MyArticle["tmfsje"].ToString() == "" ? 0 : decimal.Parse(MyArticle["tmfsje"].ToString())).ToString("#,###.00") + "</FONT></P>";
                     Tr.Controls.Add(td);
 
                     td = new HtmlTableCell();
