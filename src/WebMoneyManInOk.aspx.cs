@@ -36,10 +36,12 @@ public partial class member_app_WebMoneyManInOk : System.Web.UI.Page
         }
         catch (OleDbException E1)
         {
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + E1.Message.ToString().Replace("'", " ") + " ')</script>");
         }
         catch (Exception E2)
         {
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + E2.Message.ToString().Replace("'", " ") + "')</script>");
         }
 
@@ -48,35 +50,48 @@ public partial class member_app_WebMoneyManInOk : System.Web.UI.Page
     protected void CmdOk_Click(object sender, EventArgs e)
     {
 
-        ClsEncrypt  TDES = new ClsEncrypt ();
-        string ActionId = TDES.ActionId ();
- 
-        DateTime now = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
-        string DateNow = now.ToString("yyyy-MM-dd HH:mm:ss");
-        string IPaddress = Request.UserHostAddress;
-
-        string mymysql = "";
-       mymysql = @"INSERT INTO T_MoneyOutInSq " +
-          " (ActionId,BankID, BankName, CoNo, IpAddress,  ActionMoney,   OutIn, Userid,  ActionDate ,BankUserTel " +
-          " ) VALUES (?, ?, ?, ?, ?, ?, 0, ?, ?, ?) ";
-
-        myConnection.Open();
-        OleDbCommand dataCommand = new OleDbCommand(mymysql, myConnection);
-        dataCommand.Parameters.AddWithValue("@ActionId", ActionId);
-        dataCommand.Parameters.AddWithValue("@BankID", Request.QueryString["CardID"].ToString());
-        dataCommand.Parameters.AddWithValue("@BankName", TxtBankUserCaption.Value);
-        dataCommand.Parameters.AddWithValue("@CoNo", Session["CoNo"].ToString());
-        dataCommand.Parameters.AddWithValue("@IpAddress", IPaddress);
-        dataCommand.Parameters.AddWithValue("@ActionMoney", TxtMoneyOut.Value);
-        dataCommand.Parameters.AddWithValue("@Userid", Session["UserId"].ToString());
-        dataCommand.Parameters.AddWithValue("@ActionDate", DateNow);
-        dataCommand.Parameters.AddWithValue("@BankUserTel", TxtBankUserTel.Value);
-        int impact = dataCommand.ExecuteNonQuery();
-        if (impact == 1)
+        try
         {
-            Response.Write("<script>alert('提交完成！')</script>");
+            ClsEncrypt  TDES = new ClsEncrypt ();
+            string ActionId = TDES.ActionId ();
+ 
+            DateTime now = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
+            string DateNow = now.ToString("yyyy-MM-dd HH:mm:ss");
+            string IPaddress = Request.UserHostAddress;
+
+            string mymysql = "";
+           mymysql = @"INSERT INTO T_MoneyOutInSq " +
+              " (ActionId,BankID, BankName, CoNo, IpAddress,  ActionMoney,   OutIn, Userid,  ActionDate ,BankUserTel " +
+              " ) VALUES (?, ?, ?, ?, ?, ?, 0, ?, ?, ?) ";
+
+            myConnection.Open();
+            OleDbCommand dataCommand = new OleDbCommand(mymysql, myConnection);
+            dataCommand.Parameters.AddWithValue("@ActionId", ActionId);
+            dataCommand.Parameters.AddWithValue("@BankID", Request.QueryString["CardID"].ToString());
+            dataCommand.Parameters.AddWithValue("@BankName", TxtBankUserCaption.Value);
+            dataCommand.Parameters.AddWithValue("@CoNo", Session["CoNo"].ToString());
+            dataCommand.Parameters.AddWithValue("@IpAddress", IPaddress);
+            dataCommand.Parameters.AddWithValue("@ActionMoney", TxtMoneyOut.Value);
+            dataCommand.Parameters.AddWithValue("@Userid", Session["UserId"].ToString());
+            dataCommand.Parameters.AddWithValue("@ActionDate", DateNow);
+            dataCommand.Parameters.AddWithValue("@BankUserTel", TxtBankUserTel.Value);
+            int impact = dataCommand.ExecuteNonQuery();
+            if (impact == 1)
+            {
+                Response.Write("<script>alert('提交完成！')</script>");
+            }
+            myConnection.Close();
         }
-        myConnection.Close();
+        catch (OleDbException E1)
+        {
+            myConnection.Close();
+            Response.Write("<script>alert('提示信息！ " + E1.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+        }
+        catch (Exception E2)
+        {
+            if (myConnection != null) myConnection.Close();
+            Response.Write("<script>alert('错误信息！ " + E2.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        }
     }
     private void ShowBank()
     {

@@ -67,7 +67,8 @@ public class MemberSiteTests : IClassFixture<SiteFixture>
     [Fact]
     public void DepositOfAnAmountThatIsNotANumberIsRefused()
     {
-        site.SignIn("A", "dep").Post("WebMoneyManInOk.aspx?CardID=CARD", ("TxtMoneyOut", "abc"));
+        string html = site.SignIn("A", "dep").Post("WebMoneyManInOk.aspx?CardID=CARD", ("TxtMoneyOut", "abc"));
+        Assert.Contains("alert('提示信息！ ", html);
         Assert.Equal("0", site.Query("SELECT count(*) FROM T_MoneyOutInSq WHERE BankID = 'CARD'"));
     }
 
