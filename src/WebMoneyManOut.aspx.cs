@@ -36,10 +36,12 @@ public partial class member_app_WebMoneyManOut : System.Web.UI.Page
 
         catch (OleDbException ex)
         {
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + ex.Message.ToString().Replace("'", " ") + " ')</script>");
         }
         catch (Exception ex)
         {
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ") + "')</script>");
         }
     }
@@ -126,6 +128,19 @@ public partial class member_app_WebMoneyManOut : System.Web.UI.Page
                 Response.Write("<script>alert('提款密码错误，不能完成提款！')</script>");
                 return;
             }
+            //提款金额须大于 0 且不超过余额
+            decimal ActionMoney = decimal.Parse(TxtMoneyOut.Value);
+            myConnection.Open();
+            OleDbCommand MoneyCommand = new OleDbCommand("select xynd-xyndyy from SystemUsers where userid = ? and cono = ?", myConnection);
+            MoneyCommand.Parameters.AddWithValue("@userid", Session["UserId"].ToString());
+            MoneyCommand.Parameters.AddWithValue("@cono", Session["CoNo"].ToString());
+            decimal UserMoney = Convert.ToDecimal(MoneyCommand.ExecuteScalar());
+            myConnection.Close();
+            if (ActionMoney <= 0 || ActionMoney > UserMoney)
+            {
+                Response.Write("<script>alert('提款金额错误，不能完成提款！')</script>");
+                return;
+            }
             string BankId = LstBank.Value;
             string BankName = LstBank.Items[LstBank.SelectedIndex].Text;
             ClsEncrypt Clsen = new ClsEncrypt();
@@ -144,9 +159,9 @@ public partial class member_app_WebMoneyManOut : System.Web.UI.Page
             MyCommand.Parameters.AddWithValue("@BankUserId", TxtBankUserId.Value);
             MyCommand.Parameters.AddWithValue("@CoNo", Session["CoNo"].ToString());
             MyCommand.Parameters.AddWithValue("@IpAddress", IpAddr);
-            MyCommand.Parameters.AddWithValue("@ActionMoney", decimal.Parse(TxtMoneyOut.Value));
+            MyCommand.Parameters.AddWithValue("@ActionMoney", ActionMoney);
             MyCommand.Parameters.AddWithValue("@Userid", Session["UserId"].ToString());
-            MyCommand.Parameters.AddWithValue("@ActionDate", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            MyCommand.Parameters.AddWithValue("@ActionDate", ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yyyy-MM-dd HH:mm:ss"));
             MyCommand.Parameters.AddWithValue("@BankUserTel", TxtBankUserTel.Value);
             myConnection.Open();
             if (MyCommand.ExecuteNonQuery() == 1)
@@ -158,10 +173,12 @@ public partial class member_app_WebMoneyManOut : System.Web.UI.Page
 
         catch (OleDbException ex)
         {
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + ex.Message.ToString().Replace("'", " ") + " ')</script>");
         }
         catch (Exception ex)
         {
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ") + "')</script>");
         }
     }

@@ -85,10 +85,14 @@ public class MemberSiteTests : IClassFixture<SiteFixture>
     }
 
     [Fact]
-    public void WithdrawalWithAWrongMoneyPasswordRecordsNothing()
+    public void WithdrawalWithAWrongMoneyPasswordOrAmountRecordsNothing()
     {
-        string html = site.SignIn("A", "out").Post("WebMoneyManOut.aspx", ("LstBank", "ICBC"), ("TxtMoneyOut", "77"), ("TxtPassword", "money2"));
+        var member = site.SignIn("A", "out");
+        string html = member.Post("WebMoneyManOut.aspx", ("LstBank", "ICBC"), ("TxtMoneyOut", "77"), ("TxtPassword", "money2"));
         Assert.Contains("alert('提款密码错误，不能完成提款！')", html);
+        foreach (var amount in new[] { "-100", "1000.5" })
+            Assert.Contains("alert('提款金额错误，不能完成提款！')",
+                member.Post("WebMoneyManOut.aspx", ("LstBank", "ICBC"), ("TxtMoneyOut", amount), ("TxtPassword", "money1")));
         Assert.Equal("0", site.Query("SELECT count(*) FROM T_MoneyOutInSq WHERE Userid = 'out' AND BankID = 'ICBC'"));
     }
 
