@@ -40,7 +40,7 @@ public class member_app_WebMoneyManPW : System.Web.UI.Page
 
         catch (System.Data.OleDb.OleDbException ex)
         {
-            myConnection.Close();
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + ex.Message.ToString().Replace("'", " ") + " ')</script>");
         }
         catch (Exception ex)
@@ -85,6 +85,7 @@ public class member_app_WebMoneyManPW : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            if (myConnection != null) myConnection.Close();
 
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ") + "')</script>");
         }

@@ -40,10 +40,12 @@ public partial class member_app_WebMoneyManage : System.Web.UI.Page
         }
         catch (OleDbException E1)
         {
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('提示信息！ " + E1.Message.ToString().Replace("'", " ") + " ')</script>");
         }
         catch (Exception E2)
         {
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + E2.Message.ToString().Replace("'", " ") + "')</script>");
         }
 
@@ -173,6 +175,7 @@ public partial class member_app_WebMoneyManage : System.Web.UI.Page
 
         catch (Exception E2)
         {
+            if (myConnection != null) myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + E2.Message.ToString().Replace("'", " ") + "')</script>");
         }
 

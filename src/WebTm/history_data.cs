@@ -74,10 +74,12 @@ namespace WebTm
 
             catch (OleDbException ex)
             {
+                if (myConnection != null) myConnection.Close();
                 Response.Write("<script>alert('提示信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
             }
             catch (Exception ex)
             {
+                if (myConnection != null) myConnection.Close();
                 Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
             }
         }
