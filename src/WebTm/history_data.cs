@@ -103,7 +103,7 @@ namespace WebTm
             DataSet LobjDataSet = new DataSet();
             myCommand.Fill(LobjDataSet, "V_TmWinManage");
 
-            double PagePiont = LobjDataSet.Tables["V_TmWinManage"].Rows.Count / (PageRow * PageCol) + 1;
+            double PagePiont = (LobjDataSet.Tables["V_TmWinManage"].Rows.Count - 1) / (PageRow * PageCol) + 1;
 
             if (!IsPostBack)
             {
