@@ -17,10 +17,10 @@ public partial class member_app_today_wagers : System.Web.UI.Page
     {
         try
         {
-            string _PNUM_CONFIG = Application["UserShowPageRowNumber"].ToString();
+            string Showpagerow = Application["UserShowPageRowNumber"].ToString();
 
      
-            PageRow = Int32.Parse(_PNUM_CONFIG);
+            PageRow = Int32.Parse(Showpagerow);
             myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
             SystemItemClass m_SystemItemClass = new SystemItemClass(Application["TimeZone"].ToString());
             m_SystemItemClass.SqlConn = Application["MySqlConn"].ToString();
@@ -116,18 +116,16 @@ public partial class member_app_today_wagers : System.Web.UI.Page
         long RecordCount;
         DataSet ds;
         ClsDataManage m_manage;
-        string pagetop;
-        string strwhere;
         ClsPlayStop playstop = new ClsPlayStop();
-        string m_PlayStop;
+        string vPlayStop;
 
-        string vUserName = Session["cono"].ToString();
+        string vCoNo = Session["cono"].ToString();
 
 
         //前台玩法停用判断,记录前台玩法停用状态
-        m_PlayStop = playstop.RefreshSessionStop(this.Page, vUserName, Application["TimeZone"].ToString(), myConnection, "tmwinend", "TM"); Session["TmStop"] = m_PlayStop ;
-        m_PlayStop = playstop.RefreshSessionStop(this.Page, vUserName, Application["TimeZone"].ToString(), myConnection, "tmwinend", "D3"); Session["D3Stop"] = m_PlayStop;
-        m_PlayStop = playstop.RefreshSessionStop(this.Page, vUserName, Application["TimeZone"].ToString(), myConnection, "tmwinend", "P3"); Session["P3Stop"] = m_PlayStop;
+        vPlayStop = playstop.RefreshSessionStop(this.Page, vCoNo, Application["TimeZone"].ToString(), myConnection, "tmwinend", "TM"); Session["TmStop"] = vPlayStop ;
+        vPlayStop = playstop.RefreshSessionStop(this.Page, vCoNo, Application["TimeZone"].ToString(), myConnection, "tmwinend", "D3"); Session["D3Stop"] = vPlayStop;
+        vPlayStop = playstop.RefreshSessionStop(this.Page, vCoNo, Application["TimeZone"].ToString(), myConnection, "tmwinend", "P3"); Session["P3Stop"] = vPlayStop;
 
         try
         {
@@ -151,41 +149,41 @@ public partial class member_app_today_wagers : System.Web.UI.Page
                 vShowType += " and  ChipType <> 2 ";
             }
 
-            string canshu1 = "";
-            string canshu2 = "";
-            string canshu3 = "";
+            string vSelectSql = "";
+            string vWhereSql = "";
+            string vViewName = "";
 
             switch (vGameType)
             {
                 case "TM":
-                    canshu1 = "SELECT  sysid,  tmDateNo, TmTypeId, TmTypeName,TmNoMemo,tmno,userDate,TmClassName ,  tmnouser,tmje, " +
+                    vSelectSql = "SELECT  sysid,  tmDateNo, TmTypeId, TmTypeName,TmNoMemo,tmno,userDate,TmClassName ,  tmnouser,tmje, " +
                         " TmTypePl " +
                        "FROM v_tmWin_small WHERE ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["tmwinno"] + " and UserId='" + Session["UserId"] + "'" + vShowType +
                          "  ORDER BY sysid DESC ";
 
-                    canshu2 = "ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["tmwinno"] + " and UserId='" + Session["UserId"] + "'" + vShowType + " ";
-                    canshu3 = "v_tmWin_small";
+                    vWhereSql = "ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["tmwinno"] + " and UserId='" + Session["UserId"] + "'" + vShowType + " ";
+                    vViewName = "v_tmWin_small";
 
                     break;
                 case "D3":
-                    canshu1 = "SELECT  sysid,  tmDateNo, TmTypeId, TmTypeName,TmNoMemo,tmno,userDate,TmClassName ,  tmnouser,tmje, " +
+                    vSelectSql = "SELECT  sysid,  tmDateNo, TmTypeId, TmTypeName,TmNoMemo,tmno,userDate,TmClassName ,  tmnouser,tmje, " +
                         " TmTypePl " +
                        "FROM v_d3Win_small WHERE ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["D3winno"] + " and UserId='" + Session["UserId"] + "'" + vShowType +
                          "  ORDER BY sysid DESC ";
 
 
-                    canshu2 = "ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["D3winno"] + " and UserId='" + Session["UserId"] + "'" + vShowType + " ";
-                    canshu3 = "v_d3Win_small";
+                    vWhereSql = "ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["D3winno"] + " and UserId='" + Session["UserId"] + "'" + vShowType + " ";
+                    vViewName = "v_d3Win_small";
                     break;
 
                 case "P3":
-                    canshu1 = "SELECT  sysid,  tmDateNo, TmTypeId, TmTypeName,TmNoMemo,tmno,userDate,TmClassName ,  tmnouser,tmje, " +
+                    vSelectSql = "SELECT  sysid,  tmDateNo, TmTypeId, TmTypeName,TmNoMemo,tmno,userDate,TmClassName ,  tmnouser,tmje, " +
                         " TmTypePl " +
                        "FROM v_p3Win_small WHERE ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["P3winno"] + " and UserId='" + Session["UserId"] + "'" + vShowType +
                          "  ORDER BY sysid DESC ";
 
-                    canshu2 = "ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["P3winno"] + " and UserId='" + Session["UserId"] + "'" + vShowType + " ";
-                    canshu3 = "v_p3Win_small";
+                    vWhereSql = "ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["P3winno"] + " and UserId='" + Session["UserId"] + "'" + vShowType + " ";
+                    vViewName = "v_p3Win_small";
 
                     break;
             }
@@ -193,82 +191,78 @@ public partial class member_app_today_wagers : System.Web.UI.Page
             m_manage = new ClsDataManage(Application["TimeZone"].ToString());
             m_manage.SetMyConnection = myConnection;
 
-
-            pagetop = canshu1;
-
-            strwhere = canshu2;
             int PageLast = (this.NowPage - 1) * (PageRow * PageCol);
             long m_PageRow = PageRow * PageCol;
-            m_manage.GetDataSetList(ref ds, pagetop, PageLast, m_PageRow);
+            m_manage.GetDataSetList(ref ds, vSelectSql, PageLast, m_PageRow);
 
-            RecordCount = m_manage.GetRecordCount(this.Page, canshu3 + " as t ", " where " + strwhere);
+            RecordCount = m_manage.GetRecordCount(this.Page, vViewName + " as t ", " where " + vWhereSql);
             ShowPageNo(PageRow * PageCol, PageLast, RecordCount);
-            for (int o = 0; o < PageRow; o++)
+            for (int j = 0; j < PageRow; j++)
             {
-                HtmlTableRow m = new HtmlTableRow();
-                for (int l = 0; l < PageCol; l++)
+                HtmlTableRow Tr = new HtmlTableRow();
+                for (int i = 0; i < PageCol; i++)
                 {
-                    int IntLei = o * PageCol + l;
-                    if (IntLei < ds.Tables[0].Rows.Count && IntLei > -1)
+                    int showcount = j * PageCol + i;
+                    if (showcount < ds.Tables[0].Rows.Count && showcount > -1)
                     {
 
-                        DataRow mrow = ds.Tables[0].Rows[IntLei];
+                        DataRow mrow = ds.Tables[0].Rows[showcount];
 
                         HtmlTableCell td = new HtmlTableCell();
                         td.Attributes.Add("class", "ball_td");
                         td.InnerHtml = "<P align=\"center\">" + mrow["sysid"].ToString() + "  <font color=\"#800000\">" + DateTime.Parse(mrow["userDate"].ToString()).ToString("HH:mm:ss") + "</FONT></P>";
-                        m.Controls.Add(td);
+                        Tr.Controls.Add(td);
                         td = new HtmlTableCell();
                         td.InnerHtml = "<P align=\"center\">" + mrow["TmClassName"].ToString() + "</P>";
-                        m.Controls.Add(td);
+                        Tr.Controls.Add(td);
                         td = new HtmlTableCell();
 
-                        String vUser = "";
+                        String vInputType = "";
                         switch (mrow["tmnouser"].ToString())
                         {
                             case "0":
-                                vUser = "普通输入";
+                                vInputType = "普通输入";
                                 break;
                             case "1":
-                                vUser = "超快速输入";
+                                vInputType = "超快速输入";
                                 break;
 
                             case "2":
-                                vUser = "快速输入";
+                                vInputType = "快速输入";
                                 break;
                             case "3":
-                                vUser = "外接输入";
+                                vInputType = "外接输入";
                                 break;
                             default:
-                                vUser = "其它输入";
+                                vInputType = "其它输入";
                                 break;
                         }
 
                         td.InnerHtml = "<P align=\"center\"><font color=\"#800000\"> " + mrow["TmNoMemo"].ToString() + " </font>" +
                             "<font color=\"000000\"> @ </font><font color=\"#800000\">"
-                            + decimal.Parse(mrow["TmTypePl"].ToString()).ToString("0.###") + "  </font><font color=\"#000080\">" + vUser + "</FONT></P>";
-                        m.Controls.Add(td);
+                            + decimal.Parse(mrow["TmTypePl"].ToString()).ToString("0.###") + "  </font><font color=\"#000080\">" + vInputType + "</FONT></P>";
+                        Tr.Controls.Add(td);
                         td = new HtmlTableCell();
                         td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + mrow["tmje"].ToString() + "</FONT></P>";
-                        m.Controls.Add(td);
+                        Tr.Controls.Add(td);
 
                         td = new HtmlTableCell();
                         decimal vPl = decimal.Parse(mrow["tmje"].ToString()) * decimal.Parse(mrow["TmTypePl"].ToString());
                         td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + vPl.ToString("#,###.00") + "</FONT></P>";
-                        m.Controls.Add(td);
+                        Tr.Controls.Add(td);
                         vXzSum += decimal.Parse(mrow["tmje"].ToString());
                         vPlSum += vPl;
                         SumCount++;
 
                     }
-                    if (m.Controls.Count > 0)
+                    if (Tr.Controls.Count > 0)
                     {
-                        m.Attributes.Add("class", "list_cen");
-                        m.Attributes.Add("onmousedown", "light_bar(this,'clk')");
-                        m.Attributes.Add("onmouseover", "light_bar(this,'ovr')");
-                        m.Attributes.Add("onmouseout", "light_bar(this,'out')");
+                        Tr.Attributes.Add("class", "list_cen");
+                        Tr.Attributes.Add("onmousedown", "light_bar(this,'clk')");
+                        Tr.Attributes.Add("onmouseover", "light_bar(this,'ovr')");
+                        Tr.Attributes.Add("onmouseout", "light_bar(this,'out')");
 
-                        this.TabTbody.Controls.Add(m);
+                        this.TabTbody.Controls.Add(Tr);
                     }
                 }
             }
@@ -295,24 +289,24 @@ public partial class member_app_today_wagers : System.Web.UI.Page
     {
         try
         {
-            string strwhere = "";
+            string vSumSql = "";
             DataSet ds;
             ClsDataManage m_manage;
 
             switch (vGameType)
             {
                 case "TM":
-                    strwhere = "SELECT  count(sysid) as rcount, sum(tmje) as tmje, sum(tmje*TmTypePl) as TmTypePl FROM v_tmWin_small " +
+                    vSumSql = "SELECT  count(sysid) as rcount, sum(tmje) as tmje, sum(tmje*TmTypePl) as TmTypePl FROM v_tmWin_small " +
                         "WHERE ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["tmwinno"] + " and UserId='" + Session["UserId"] + "'" + vShowType + "    ";
 
                     break;
                 case "D3":
-                    strwhere = "SELECT  count(sysid) as rcount, sum(tmje) as tmje, sum(tmje*TmTypePl) as TmTypePl FROM v_d3Win_small " +
+                    vSumSql = "SELECT  count(sysid) as rcount, sum(tmje) as tmje, sum(tmje*TmTypePl) as TmTypePl FROM v_d3Win_small " +
                         "WHERE ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["D3winno"] + " and UserId='" + Session["UserId"] + "'" + vShowType + "   ";
                     break;
 
                 case "P3":
-                    strwhere = "SELECT  count(sysid) as rcount, sum(tmje) as tmje, sum(tmje*TmTypePl) as TmTypePl FROM v_p3Win_small " +
+                    vSumSql = "SELECT  count(sysid) as rcount, sum(tmje) as tmje, sum(tmje*TmTypePl) as TmTypePl FROM v_p3Win_small " +
                         "WHERE ManageDelete =0 and manageover = 0 and tmDateNo =" + Session["P3winno"] + " and UserId='" + Session["UserId"] + "'" + vShowType + "    ";
                     break;
             }
@@ -324,7 +318,7 @@ public partial class member_app_today_wagers : System.Web.UI.Page
             m_manage.SetMyConnection = myConnection;
 
 
-            m_manage.GetDataSet(ref ds, strwhere);
+            m_manage.GetDataSet(ref ds, vSumSql);
 
             DataRow mrow = ds.Tables[0].Rows[0];
 
