@@ -37,8 +37,8 @@ namespace WebTm
 
                 LabNowDate.Text = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
 
-                string tlist = Application["UserShowPageRowNumber"].ToString();
-                PageRow = int.Parse(tlist);
+                string Showpagerow = Application["UserShowPageRowNumber"].ToString();
+                PageRow = int.Parse(Showpagerow);
 
                 if (Request.QueryString["Pageid"] == null)
                 {
@@ -103,14 +103,14 @@ namespace WebTm
             DataSet LobjDataSet = new DataSet();
             myCommand.Fill(LobjDataSet, "V_TmWinManage");
 
-            double PagePiont = (LobjDataSet.Tables["V_TmWinManage"].Rows.Count - 1) / (PageRow * PageCol) + 1;
+            double PageCount = (LobjDataSet.Tables["V_TmWinManage"].Rows.Count - 1) / (PageRow * PageCol) + 1;
 
             if (!IsPostBack)
             {
                 // 总页数 码表
                 DDPage.Items.Clear();
                 int i;
-                for (i = 0; i < PagePiont; i++)
+                for (i = 0; i < PageCount; i++)
                 {
                     int j;
                     j = i + 1;
@@ -118,9 +118,9 @@ namespace WebTm
                 }
 
                 //显示当前页数
-                if (LNowPage > PagePiont)
+                if (LNowPage > PageCount)
                 {
-                    DDPage.Value = PagePiont.ToString();
+                    DDPage.Value = PageCount.ToString();
                 }
                 else
                 {
@@ -182,7 +182,7 @@ namespace WebTm
                 }
             }
 
-            ContSumPage.Text = (PagePiont).ToString();
+            ContSumPage.Text = (PageCount).ToString();
             ContNowPage.Text = (NowPage).ToString();
 
 
@@ -208,8 +208,7 @@ namespace WebTm
 
             newCell1 = new HtmlTableCell();
             newCell1.Attributes.Add("class", "td_Caption_set_right");
-            double MMM = double.Parse(TmWinMoney.ToString());
-            newCell1.InnerHtml = (MMM).ToString("#,###.00");
+            newCell1.InnerHtml = TmWinMoney.ToString("#,###.00");
             NewRow1.Controls.Add(newCell1);
 
             NewRow1.Attributes.Add("class", "list_cen");

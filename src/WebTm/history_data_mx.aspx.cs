@@ -32,9 +32,9 @@ namespace WebTm
             {
                 myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
                 //检查用户是否已经登陆
-                SystemItemClass A1 = new SystemItemClass(Application["TimeZone"].ToString());
-                A1.SqlConn = Application["MySqlConn"].ToString();
-                if (!A1.User_Login_Verification(this.Page, Application["UserLogoutUrl"].ToString()))
+                SystemItemClass SysItem = new SystemItemClass(Application["TimeZone"].ToString());
+                SysItem.SqlConn = Application["MySqlConn"].ToString();
+                if (!SysItem.User_Login_Verification(this.Page, Application["UserLogoutUrl"].ToString()))
                 {
                     return;
                 }
@@ -116,22 +116,22 @@ namespace WebTm
         {
             try
             {
-                long MT_RecordCount = 0;	//总记录数
+                long MT_PageCount = 0;	//总页数
 
-                MT_RecordCount = (long)Decimal.Ceiling((decimal)vGetRecordCount / (decimal)vPageRowCount);
+                MT_PageCount = (long)Decimal.Ceiling(vGetRecordCount / (decimal)vPageRowCount);
 
-                long MT_NowPageNo = (long)Decimal.Ceiling((decimal)vRecordStartId / (decimal)vPageRowCount + 1);
+                long MT_NowPageNo = (long)Decimal.Ceiling(vRecordStartId / (decimal)vPageRowCount + 1);
                 if (!this.Page.IsPostBack)
                 {
                     DDPage.Items.Clear();
-                    for (int PI = 0; PI < MT_RecordCount; PI++)
+                    for (int PI = 0; PI < MT_PageCount; PI++)
                     {
                         int b = PI + 1;
                         DDPage.Items.Add(b.ToString());
                     }
-                    if (MT_NowPageNo > MT_RecordCount)
+                    if (MT_NowPageNo > MT_PageCount)
                     {
-                        DDPage.Value = MT_RecordCount.ToString();
+                        DDPage.Value = MT_PageCount.ToString();
                     }
                     else
                     {
@@ -140,7 +140,7 @@ namespace WebTm
 
                 }
 
-                ContSumPage.Text = MT_RecordCount.ToString();
+                ContSumPage.Text = MT_PageCount.ToString();
             }
             catch (OleDbException ex)
             {
@@ -164,25 +164,23 @@ namespace WebTm
             try
             {
 
-                string SqlB = "";
-                string sqlc = "";
+                string SelectSql = "";
+                string WhereSql = "";
                 switch (vchiptype)
                 {
                     case "0":
-                        SqlB = "SELECT   sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmwinName, tmje, TmTypePl, TmTypeFs, tmfsje, tmwin , tmjesum ,tmwinje, UserId, username, userDate, ManageId, ManageDate, ManageOver,  TmTypeName, tmnoMemo  FROM V_ZhWinManage WHERE  UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 0) ORDER BY tmSysNo DESC ";
-                        sqlc = "UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 0)";
+                        SelectSql = "SELECT   sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmwinName, tmje, TmTypePl, TmTypeFs, tmfsje, tmwin , tmjesum ,tmwinje, UserId, username, userDate, ManageId, ManageDate, ManageOver,  TmTypeName, tmnoMemo  FROM V_ZhWinManage WHERE  UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 0) ORDER BY tmSysNo DESC ";
+                        WhereSql = "UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 0)";
                         break;
                     case "1":
-                        SqlB = "SELECT   sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmwinName, tmje, TmTypePl, TmTypeFs, tmfsje, tmwin , tmjesum ,tmwinje, UserId, username, userDate, ManageId, ManageDate, ManageOver,  TmTypeName, tmnoMemo  FROM V_ZhWinManage WHERE  UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 1) ORDER BY tmSysNo DESC ";
-                        sqlc = "UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 1)";
+                        SelectSql = "SELECT   sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmwinName, tmje, TmTypePl, TmTypeFs, tmfsje, tmwin , tmjesum ,tmwinje, UserId, username, userDate, ManageId, ManageDate, ManageOver,  TmTypeName, tmnoMemo  FROM V_ZhWinManage WHERE  UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 1) ORDER BY tmSysNo DESC ";
+                        WhereSql = "UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 1)";
                         break;
                     case "2":
-                        SqlB = "SELECT   sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmwinName, tmje, TmTypePl, TmTypeFs, tmfsje, tmwin , tmjesum ,tmwinje, UserId, username, userDate, ManageId, ManageDate, ManageOver,  TmTypeName, tmnoMemo  FROM V_ZhWinManage WHERE  UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 2) ORDER BY tmSysNo DESC ";
-                        sqlc = "UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 2)";
+                        SelectSql = "SELECT   sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmwinName, tmje, TmTypePl, TmTypeFs, tmfsje, tmwin , tmjesum ,tmwinje, UserId, username, userDate, ManageId, ManageDate, ManageOver,  TmTypeName, tmnoMemo  FROM V_ZhWinManage WHERE  UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 2) ORDER BY tmSysNo DESC ";
+                        WhereSql = "UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 2)";
                         break;
                 }
-                string SqlS = "";
-                SqlS = SqlB;
                 DataSet Ds = new DataSet();
 
                 ClsDataManage myclsdm = new ClsDataManage(Application["TimeZone"].ToString());
@@ -193,9 +191,9 @@ namespace WebTm
 
                 long PageRecordCount = (PageRow * PageCol);
 
-                myclsdm.GetDataSetList(ref Ds, SqlS, FromStartRecordCount, PageRecordCount);
+                myclsdm.GetDataSetList(ref Ds, SelectSql, FromStartRecordCount, PageRecordCount);
 
-                long SumGetRecordCount = myclsdm.GetRecordCount(this.Page, "v_zhwinmanage as t ", "where " + sqlc);
+                long SumGetRecordCount = myclsdm.GetRecordCount(this.Page, "v_zhwinmanage as t ", "where " + WhereSql);
 
                 ShowPageNo(PageRow * PageCol, FromStartRecordCount, SumGetRecordCount);
 
@@ -327,8 +325,7 @@ namespace WebTm
                 TrCou.Controls.Add(tdCou);
 
                 tdCou = new HtmlTableCell();
-                decimal tmfsjesum = decimal.Parse(totaltmwinje.ToString());
-                tdCou.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + tmfsjesum.ToString("#,###.00") + "</FONT></P>";
+                tdCou.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + totaltmwinje.ToString("#,###.00") + "</FONT></P>";
                 TrCou.Controls.Add(tdCou);
 
                 TrCou.Attributes.Add("class", "list_cen");
@@ -349,22 +346,22 @@ namespace WebTm
         {
             try
             {
-                string sqlc = "";
+                string SumSql = "";
                 switch (vchiptype)
                 {
                     case "0":
-                        sqlc = "SELECT  count(*) as rcount, sum(tmje) as tmje,sum(tmjesum) as tmjesum, sum(tmfsje) as tmfsje , sum(tmwinje) as tmwinje FROM V_ZhWinManage WHERE UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 0) ";
+                        SumSql = "SELECT  count(*) as rcount, sum(tmje) as tmje,sum(tmjesum) as tmjesum, sum(tmfsje) as tmfsje , sum(tmwinje) as tmwinje FROM V_ZhWinManage WHERE UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 0) ";
                         break;
                     case "1":
-                        sqlc = "SELECT  count(*) as rcount, sum(tmje) as tmje,sum(tmjesum) as tmjesum, sum(tmfsje) as tmfsje , sum(tmwinje) as tmwinje FROM V_ZhWinManage WHERE UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 1) ";
+                        SumSql = "SELECT  count(*) as rcount, sum(tmje) as tmje,sum(tmjesum) as tmjesum, sum(tmfsje) as tmfsje , sum(tmwinje) as tmwinje FROM V_ZhWinManage WHERE UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 1) ";
                         break;
                     case "2":
-                        sqlc = "SELECT  count(*) as rcount, sum(tmje) as tmje,sum(tmjesum) as tmjesum, sum(tmfsje) as tmfsje , sum(tmwinje) as tmwinje FROM V_ZhWinManage WHERE UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 2) ";
+                        SumSql = "SELECT  count(*) as rcount, sum(tmje) as tmje,sum(tmjesum) as tmjesum, sum(tmfsje) as tmfsje , sum(tmwinje) as tmwinje FROM V_ZhWinManage WHERE UserId='" + Session["UserId"] + "' and tmDateNo = " + Request.QueryString["tmDateNo"] + " and (ChipType = 2) ";
                         break;
                 }
-                OleDbCommand myCommand = new OleDbCommand(sqlc, myConnection);
-                OleDbDataReader MyArticle = myCommand.ExecuteReader();
-                while (MyArticle.Read())
+                OleDbCommand myCommand = new OleDbCommand(SumSql, myConnection);
+                OleDbDataReader MyReader = myCommand.ExecuteReader();
+                while (MyReader.Read())
                 {
                     HtmlTableCell td = new HtmlTableCell();
 
@@ -377,36 +374,36 @@ namespace WebTm
 
                     td = new HtmlTableCell();
                     td.ColSpan = 2;
-                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + MyArticle["rcount"].ToString() + "</FONT></P>";
+                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + MyReader["rcount"].ToString() + "</FONT></P>";
                     Tr.Controls.Add(td);
 
 
                     td = new HtmlTableCell();
-                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + MyArticle["tmje"].ToString() + "</FONT></P>";
+                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + MyReader["tmje"].ToString() + "</FONT></P>";
                     Tr.Controls.Add(td);
 
                     td = new HtmlTableCell();
-                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + (MyArticle["tmjesum"].ToString() == "" ? 0 : decimal.Parse(MyArticle["tmjesum"].ToString())).ToString("#,###.00") + "</FONT></P>";
+                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + (MyReader["tmjesum"].ToString() == "" ? 0 : decimal.Parse(MyReader["tmjesum"].ToString())).ToString("#,###.00") + "</FONT></P>";
                     Tr.Controls.Add(td);
 
                     td = new HtmlTableCell();
-                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + (MyArticle["tmfsje"].ToString() == "" ? 0 : decimal.Parse(MyArticle["tmfsje"].ToString())).ToString("#,###.00") + "</FONT></P>";
+                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + (MyReader["tmfsje"].ToString() == "" ? 0 : decimal.Parse(MyReader["tmfsje"].ToString())).ToString("#,###.00") + "</FONT></P>";
                     Tr.Controls.Add(td);
 
                     td = new HtmlTableCell();
-                    decimal tmfsjesum = 0;
-                    if (MyArticle["tmwinje"].ToString() != "")
+                    decimal tmwinjesum = 0;
+                    if (MyReader["tmwinje"].ToString() != "")
                     {
-                        tmfsjesum = decimal.Parse(MyArticle["tmwinje"].ToString());
+                        tmwinjesum = decimal.Parse(MyReader["tmwinje"].ToString());
                     }
-                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + tmfsjesum.ToString("#,###.00") + "</FONT></P>";
+                    td.InnerHtml = "<P align=\"right\"><FONT color=\"#000000\">" + tmwinjesum.ToString("#,###.00") + "</FONT></P>";
                     Tr.Controls.Add(td);
 
                     Tr.Attributes.Add("class", "list_cen");
                     this.TableA.Rows.Add(Tr);
 
                 }
-                MyArticle.Close();
+                MyReader.Close();
             }
             catch (OleDbException ex)
             {
