@@ -30,9 +30,9 @@ public class member_app_WebMoneyManIn : System.Web.UI.Page
         {
             myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
             //检查用户是否已经登陆
-            SystemItemClass A1 = new SystemItemClass(Application["TimeZone"].ToString());
-            A1.SqlConn = Application["MySqlConn"].ToString();
-            if (!A1.User_Login_Verification(this.Page, Application["UserLogoutUrl"].ToString()))
+            SystemItemClass SysItem = new SystemItemClass(Application["TimeZone"].ToString());
+            SysItem.SqlConn = Application["MySqlConn"].ToString();
+            if (!SysItem.User_Login_Verification(this.Page, Application["UserLogoutUrl"].ToString()))
             {
                 return;
             }

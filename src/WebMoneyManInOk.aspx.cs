@@ -52,8 +52,8 @@ public partial class member_app_WebMoneyManInOk : System.Web.UI.Page
 
         try
         {
-            ClsEncrypt  TDES = new ClsEncrypt ();
-            string ActionId = TDES.ActionId ();
+            ClsEncrypt Clsen = new ClsEncrypt();
+            string ActionId = Clsen.ActionId();
  
             DateTime now = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
             string DateNow = now.ToString("yyyy-MM-dd HH:mm:ss");

@@ -30,9 +30,9 @@ public class member_app_WebMoneyManPW : System.Web.UI.Page
         {
 
             //检查用户是否已经登陆
-            SystemItemClass A1 = new SystemItemClass(Application["TimeZone"].ToString());
-            A1.SqlConn = Application["MySqlConn"].ToString();
-            if (!A1.User_Login_Verification(this.Page, Application["UserLogoutUrl"].ToString()))
+            SystemItemClass SysItem = new SystemItemClass(Application["TimeZone"].ToString());
+            SysItem.SqlConn = Application["MySqlConn"].ToString();
+            if (!SysItem.User_Login_Verification(this.Page, Application["UserLogoutUrl"].ToString()))
             {
                 return;
             }
@@ -57,14 +57,14 @@ public class member_app_WebMoneyManPW : System.Web.UI.Page
             myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
             string usid = Session["UserId"].ToString();
             ClsEncrypt EncryObj = new ClsEncrypt();
-            string FNPassword = EncryObj.EncryptToNum(usid + TxtPasswordNew.Text, "01234567", "1");
+            string NewPassword = EncryObj.EncryptToNum(usid + TxtPasswordNew.Text, "01234567", "1");
             string password = EncryObj.EncryptToNum(usid + TxtPassword.Text, "01234567", "1");
             myConnection.Open();
             ClsDataManage MycomClass = new ClsDataManage(Application["TimeZone"].ToString());
             MycomClass.SetMyConnection = myConnection;
             string MySql;
             int MyResult;
-            MySql = "update SystemUsers  set MoneyPwd ='" + FNPassword + "'  where userid = '" + Session["UserId"].ToString() + "' and cono = '" + Session["CoNo"].ToString() + "' and (MoneyPwd = '" + password + "' or MoneyPwd = '')";
+            MySql = "update SystemUsers  set MoneyPwd ='" + NewPassword + "'  where userid = '" + Session["UserId"].ToString() + "' and cono = '" + Session["CoNo"].ToString() + "' and (MoneyPwd = '" + password + "' or MoneyPwd = '')";
             MyResult = MycomClass.ExecuteDataUpdate(this.Page, MySql);
             if (MyResult >= 1)
             {

@@ -123,10 +123,10 @@ public partial class member_app_WebMoneyManage : System.Web.UI.Page
             string mymysql;
 
             string vBank = LstBank.Value;
-            string vBanname = LstBank.Items[ LstBank.SelectedIndex].Text;
-            string  vuserId =TxtBankUserId.Value;
-            string vUserCaption=TxtBankUserCaption.Value;
-            string vtel = TxtBankUserTel.Value;
+            string vBankName = LstBank.Items[ LstBank.SelectedIndex].Text;
+            string  vBankUserId =TxtBankUserId.Value;
+            string vBankUserCaption=TxtBankUserCaption.Value;
+            string vBankUserTel = TxtBankUserTel.Value;
           
             string IPaddress = Request.UserHostAddress;
             int Impact;
@@ -136,10 +136,10 @@ public partial class member_app_WebMoneyManage : System.Web.UI.Page
                 "  where userid = ? and cono = ? ";
             OleDbCommand updateCommand = new OleDbCommand(mymysql, myConnection);
             updateCommand.Parameters.AddWithValue("@BankID", vBank);
-            updateCommand.Parameters.AddWithValue("@BankName", vBanname);
-            updateCommand.Parameters.AddWithValue("@BankUserId", vuserId);
-            updateCommand.Parameters.AddWithValue("@BankUserCaption", vUserCaption);
-            updateCommand.Parameters.AddWithValue("@BankUserTel", vtel);
+            updateCommand.Parameters.AddWithValue("@BankName", vBankName);
+            updateCommand.Parameters.AddWithValue("@BankUserId", vBankUserId);
+            updateCommand.Parameters.AddWithValue("@BankUserCaption", vBankUserCaption);
+            updateCommand.Parameters.AddWithValue("@BankUserTel", vBankUserTel);
             updateCommand.Parameters.AddWithValue("@Userid", Session["UserId"].ToString());
             updateCommand.Parameters.AddWithValue("@CoNo", Session["CoNo"].ToString());
             Impact = updateCommand.ExecuteNonQuery();
@@ -153,10 +153,10 @@ public partial class member_app_WebMoneyManage : System.Web.UI.Page
                 " ) VALUES ( ?, ?, ?, ?, ?, ?, ?, ?, ? ) ";
                 OleDbCommand insertCommand = new OleDbCommand(mymysql, myConnection);
                 insertCommand.Parameters.AddWithValue("@BankID", vBank);
-                insertCommand.Parameters.AddWithValue("@BankName", vBanname);
-                insertCommand.Parameters.AddWithValue("@BankUserId", vuserId);
-                insertCommand.Parameters.AddWithValue("@BankUserCaption", vUserCaption);
-                insertCommand.Parameters.AddWithValue("@BankUserTel", vtel);
+                insertCommand.Parameters.AddWithValue("@BankName", vBankName);
+                insertCommand.Parameters.AddWithValue("@BankUserId", vBankUserId);
+                insertCommand.Parameters.AddWithValue("@BankUserCaption", vBankUserCaption);
+                insertCommand.Parameters.AddWithValue("@BankUserTel", vBankUserTel);
                 insertCommand.Parameters.AddWithValue("@CoNo", Session["CoNo"].ToString());
                 insertCommand.Parameters.AddWithValue("@IpAddress", IPaddress);
                 insertCommand.Parameters.AddWithValue("@Userid", Session["UserId"].ToString());
