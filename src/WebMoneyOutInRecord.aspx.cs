@@ -96,7 +96,7 @@ public partial class member_app_WebMoneyOutInRecord : System.Web.UI.Page
             // Dates are compared as 'yyyy-MM-dd' text, so text order matches date order. For
             // example, '2024-03-09' sorts before '2024-03-10' because of the zero padding. Both
             // ends of the range are inclusive.
-            string SqlPan = " and (format(ActionDate,'yyyy-MM-dd') >= ? and format(ActionDate,'yyyy-MM-dd') <= ?) ";
+            string SqlWhere = " and (format(ActionDate,'yyyy-MM-dd') >= ? and format(ActionDate,'yyyy-MM-dd') <= ?) ";
 
             // "0" and "3" add no filter, so every direction is shown. "1" keeps OutIn = 1 rows,
             // which are totalled as withdrawals. "2" keeps OutIn = 0 rows, which are totalled as
@@ -106,10 +106,10 @@ public partial class member_app_WebMoneyOutInRecord : System.Web.UI.Page
                 case "0":
                     break;
                 case "1":
-                    SqlPan += " and OutIn = 1 ";
+                    SqlWhere += " and OutIn = 1 ";
                     break;
                 case "2":
-                    SqlPan += " and OutIn = 0 ";
+                    SqlWhere += " and OutIn = 0 ";
                     break;
                 case "3":
                     break;
@@ -135,17 +135,17 @@ public partial class member_app_WebMoneyOutInRecord : System.Web.UI.Page
                                                           "BankUserTel " +
 
 
-                        " FROM T_MoneyOutInSq WHERE UserId=? and cono = ? and UserVisible =0 " + SqlPan + "  ORDER BY sysid DESC  ", myConnection);
+                        " FROM T_MoneyOutInSq WHERE UserId=? and cono = ? and UserVisible =0 " + SqlWhere + "  ORDER BY sysid DESC  ", myConnection);
             // OleDb binds parameters by position, not by name. These four must be added in the
-            // same order as the ? marks: UserId, cono, then the start and end dates from SqlPan.
+            // same order as the ? marks: UserId, cono, then the start and end dates from SqlWhere.
             sda.SelectCommand.Parameters.AddWithValue("@UserId", Convert.ToString(Session["UserId"]));
             sda.SelectCommand.Parameters.AddWithValue("@CoNo", Session["CoNo"].ToString());
             sda.SelectCommand.Parameters.AddWithValue("@DateStart", this.date_start.Value ?? "");
             sda.SelectCommand.Parameters.AddWithValue("@DateEnd", this.date_end.Value ?? "");
 
             DataSet ds = new DataSet();
-            sda.Fill(ds, "tmWin");
-            int pagecount = ds.Tables["tmWin"].Rows.Count / (PageRow * PageCol);
+            sda.Fill(ds, "T_MoneyOutInSq");
+            int pagecount = ds.Tables["T_MoneyOutInSq"].Rows.Count / (PageRow * PageCol);
 
             for (int rn = 0; rn < PageRow; rn++)
             {
@@ -157,9 +157,9 @@ public partial class member_app_WebMoneyOutInRecord : System.Web.UI.Page
                     // 1 and NowPage 1, row rn = 3 maps to index 3. Only indexes 0 to 9 are ever
                     // reached here.
                     int number = PageRow * PageCol * (NowPage - 1) + rn * PageCol + m;
-                    if ((number < ds.Tables["tmWin"].Rows.Count) & (number > -1))
+                    if ((number < ds.Tables["T_MoneyOutInSq"].Rows.Count) & (number > -1))
                     {
-                        DataRow dr = ds.Tables["tmWin"].Rows[number];
+                        DataRow dr = ds.Tables["T_MoneyOutInSq"].Rows[number];
 
                         HtmlTableCell th;
 
